@@ -41,8 +41,7 @@ public class Manager : MonoBehaviour
         move2Animator.SetBool("move2", false);
 
         move3Animator = GameObject.Find("plat3").GetComponent<Animator>();
-        // Resets the move2 parameter on the plat3 animator, while Update sets move3 on it.
-        move3Animator.SetBool("move2", false);
+        move3Animator.SetBool("move3", false);
 
         //find the music for each level
         music1 = GameObject.Find("Music1").GetComponent<AudioSource>();
