@@ -33,9 +33,9 @@ public class Engine
             new GameObject("MainMenu").AddComponent<MainMenu>();
         if (index == 1)
             BuildLevel();
-        foreach (GameObject go in GameObject.all.ToList())
+        foreach (GameObject go in GameObject.all)
             go.SendMessage("Awake");
-        foreach (GameObject go in GameObject.all.ToList())
+        foreach (GameObject go in GameObject.all)
             go.SendMessage("Start");
         Console.WriteLine($"scene {index} loaded");
         Frame();
@@ -100,7 +100,7 @@ public class Engine
 
     public void Frame()
     {
-        foreach (GameObject go in GameObject.all.ToList())
+        foreach (GameObject go in GameObject.all)
             if (go.activeInHierarchy)
                 go.SendMessage("Update");
         if (SceneManager.requested is int index)
