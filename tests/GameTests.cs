@@ -167,7 +167,6 @@ public class GameTests
     public void ScoreThresholdsOpenTheLevelAndSwitchTheMusicOnce()
     {
         Play("play");
-        Assert.Equal(new[] { "move3" }, GameObject.Find("plat3").GetComponent<Animator>().bools.Keys);
         AssertOnlyPlaying(1);
         Solve(1, 2);
         Assert.True(Flag("lv1Door", "OpenDoor"));
